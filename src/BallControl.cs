@@ -86,6 +86,10 @@ public class BallControl : MonoBehaviour
         // Floor contact ends the game only after the first tap has enabled gravity.
         if(collision.gameObject.tag == Constants.Tags.floor && canLoose)
         {
+            if (scoreManager.Score > PlayerPrefs.GetInt(Constants.PrefKeys.Ints.FootballHighScore, 0))
+            {
+                PlayerPrefs.SetInt(Constants.PrefKeys.Ints.FootballHighScore, scoreManager.Score);
+            }
             SceneManager.LoadScene("Leaderboard");
         }
         if (collision.gameObject.tag == Constants.Tags.wallLeft)

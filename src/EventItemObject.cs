@@ -220,8 +220,7 @@ public class EventItemObject : MonoBehaviour
 
     /// <summary>
     /// num is in minutes. Example: 90 gives "1 hour 30 minutes", and 1500 gives "1 day 01 hours".
-    /// For whole days with leftover minutes but zero hours, such as 1450, no branch matches and the
-    /// result is empty.
+    /// From a day on, minutes are dropped, so 1450 gives "1 day".
     /// </summary>
     String FormatTime(float num)
     {
@@ -284,7 +283,7 @@ public class EventItemObject : MonoBehaviour
         //--- days ---//
         else if (num >= 1440)
         {
-            if (time.Hours == 0 && time.Minutes == 0)
+            if (time.Hours == 0)
             {
                 if (time.Days == 1)
                 {

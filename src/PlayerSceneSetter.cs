@@ -108,9 +108,7 @@ public class PlayerSceneSetter : MonoBehaviour
             BoxtuberLogo.SetActive(true);
             BoxtuberLogoiPX.SetActive(true);
             CustomiseTitle.SetActive(false);
-            // This turns BoxtuberLogoiPX off right after it was turned on, so it ends up hidden;
-            // CustomiseTitleiPX is never touched here.
-            BoxtuberLogoiPX.SetActive(false);
+            CustomiseTitleiPX.SetActive(false);
 
             
         }
@@ -134,7 +132,7 @@ public class PlayerSceneSetter : MonoBehaviour
             BoxtuberLogo.SetActive(true);
             BoxtuberLogoiPX.SetActive(true);
             CustomiseTitle.SetActive(false);
-            BoxtuberLogoiPX.SetActive(false);         
+            CustomiseTitleiPX.SetActive(false);         
         }
         else if (currentState == PlayerSceneStateChecker.PlayerSceneStates.startingCustomise)
         {
@@ -156,7 +154,7 @@ public class PlayerSceneSetter : MonoBehaviour
             BoxtuberLogo.SetActive(false);
             BoxtuberLogoiPX.SetActive(false);
             CustomiseTitle.SetActive(true);
-            BoxtuberLogoiPX.SetActive(true);
+            CustomiseTitleiPX.SetActive(true);
         }
     }
     public void StateUpdated()
@@ -197,8 +195,8 @@ public class PlayerSceneSetter : MonoBehaviour
                     BoxtuberLogoiPX.SetActive(true);
                 if (CustomiseTitle != null)
                     CustomiseTitle.SetActive(false);
-                if (BoxtuberLogoiPX != null)
-                    BoxtuberLogoiPX.SetActive(false);
+                if (CustomiseTitleiPX != null)
+                    CustomiseTitleiPX.SetActive(false);
 
             }
             else
@@ -233,8 +231,8 @@ public class PlayerSceneSetter : MonoBehaviour
                     BoxtuberLogoiPX.SetActive(true);
                 if (CustomiseTitle != null)
                     CustomiseTitle.SetActive(false);
-                if (BoxtuberLogoiPX != null)
-                    BoxtuberLogoiPX.SetActive(false);
+                if (CustomiseTitleiPX != null)
+                    CustomiseTitleiPX.SetActive(false);
             }
 
             // Record the applied state only after the layout has been switched.

@@ -59,7 +59,7 @@ public class ViewGenerator : MonoBehaviour
         progressBarScript.genNumber = _genIndex;
         if(CurrentLevel.Value > 0)
         {
-            ViewController.instance.AddToActiveGenerators(index);
+            ProgressController.instance.AddToActiveGenerators(index);
         }
 
         // Each Setup call adds another subscription. OnDestroy removes only one of each, so Setup
@@ -131,7 +131,7 @@ public class ViewGenerator : MonoBehaviour
             {
                 // A generator is registered as active only on its first purchase. Setup covers
                 // generators that already have a level from saved data.
-                ViewController.instance.AddToActiveGenerators(index);
+                ProgressController.instance.AddToActiveGenerators(index);
 
                 if (firstBuyAudioFeedback != null)
                 {

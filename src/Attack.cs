@@ -1,0 +1,5 @@
+public class Attack
+{
+    public AttackType attackType;
+    public float damage;
+}

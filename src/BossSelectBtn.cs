@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BossSelectBtn : MonoBehaviour
+{
+    public BossData _BossData;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class ClothingData : ScriptableObject
+{
+    public bool isUnlocked;
+}

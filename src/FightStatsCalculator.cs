@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class FightStatsCalculator : MonoBehaviour
+{
+    public abstract FighterStats GetFighterStats();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class FloatVar : ScriptableObject
+{
+    public double DValue;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GeneratorProgressBar : MonoBehaviour
+{
+    public int genNumber;
+}

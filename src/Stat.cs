@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class Stat : ScriptableObject
+{
+    public int CurrentValue;
+}

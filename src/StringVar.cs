@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class StringVar : ScriptableObject
+{
+    public string Value;
+}

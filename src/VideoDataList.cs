@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[CreateAssetMenu]
+public class VideoDataList : ScriptableObject
+{
+    public List<VideoData> videoDataList;
+}
