@@ -57,9 +57,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float time => (float)World.time;
-        public static float realtimeSinceStartup => (float)World.realtime;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float fixedDeltaTime => 0.02f;
     }
 
@@ -177,7 +175,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point, normal;
+        public Vector3 normal;
         public float distance;
     }
 
@@ -246,7 +244,7 @@ namespace UnityEngine
                 if (t < 0) { t = -b + (float)Math.Sqrt(disc); }
                 if (t < 0 || t > maxDistance || (found && t > hit.distance)) { continue; }
                 var point = ray.origin + ray.direction * t;
-                hit = new RaycastHit { collider = sphere, point = point, normal = (point - center).normalized, distance = t };
+                hit = new RaycastHit { collider = sphere, normal = (point - center).normalized, distance = t };
                 found = true;
             }
             return found;

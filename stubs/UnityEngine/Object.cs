@@ -36,8 +36,6 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o != null;
 
-        public override string ToString() => name;
-
         internal object Copy() => MemberwiseClone();
 
         public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);

@@ -251,7 +251,6 @@ namespace UnityEngine
         internal static void Frame(float seconds)
         {
             frame++;
-            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             time += Time.deltaTime;
             realtime += seconds;
@@ -305,7 +304,7 @@ namespace UnityEngine
             frame = 0;
             time = realtime = 0;
             Time.timeScale = 1f;
-            Time.deltaTime = Time.unscaledDeltaTime = 0;
+            Time.deltaTime = 0;
             Input.EndFrame();
             PlayerPrefs.values.Clear();
             Resources.assets.Clear();
