@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     internal static class World
     {
-        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         internal static List<Object> objects = new List<Object>();
         internal static List<GameObject> gameObjects = new List<GameObject>();
@@ -37,7 +37,7 @@ namespace UnityEngine
         {
             for (var t = obj.GetType(); t != null && t != typeof(object) && depth < 4; t = t.BaseType)
             {
-                foreach (var f in t.GetFields(Fields))
+                foreach (var f in t.GetFields(Declared))
                 {
                     var type = f.FieldType;
                     bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute))) || f.IsDefined(typeof(SerializeField));
@@ -55,16 +55,12 @@ namespace UnityEngine
             }
         }
 
-        internal static object Call(object target, string name, object arg = null)
+        /// <summary>Calls a message by name, with the argument where the method takes one; none is passed over.</summary>
+        internal static void Call(object target, string name, object arg = null)
         {
-            var type = target.GetType();
-            var method = Find(type, name, 1);
-            if (method != null && arg != null)
-            {
-                return method.Invoke(target, new[] { arg });
-            }
-            method = Find(type, name, 0);
-            return method?.Invoke(target, null);
+            var method = arg != null ? Find(target.GetType(), name, 1) : null;
+            if (method != null) { method.Invoke(target, new[] { arg }); }
+            else { Find(target.GetType(), name, 0)?.Invoke(target, null); }
         }
 
         static MethodInfo Find(Type type, string name, int parameters)
@@ -73,7 +69,7 @@ namespace UnityEngine
             {
                 for (var t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
-                    found = t.GetMethods(Fields).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parameters);
+                    found = t.GetMethods(Declared).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parameters);
                 }
                 methods[(type, name, parameters)] = found;
             }
@@ -185,7 +181,7 @@ namespace UnityEngine
             objects.Add((Object)obj);
             for (var t = obj.GetType(); t != null && t != typeof(object); t = t.BaseType)
             {
-                foreach (var f in t.GetFields(Fields))
+                foreach (var f in t.GetFields(Declared))
                 {
                     var value = f.GetValue(obj);
                     if (value is Object o && map.TryGetValue(o, out var copy)) { f.SetValue(obj, copy); }
