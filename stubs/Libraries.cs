@@ -23,7 +23,7 @@ namespace DG.Tweening
 
 namespace Sirenix.OdinInspector
 {
-    public enum ButtonSizes { Small, Medium, Large }
+    public enum ButtonSizes { Small }
 
     public class ButtonAttribute : Attribute
     {

@@ -199,7 +199,7 @@ namespace UnityEngine
         public GameObject gameObject { get; }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     public class Rigidbody : Component
     {
@@ -210,16 +210,13 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += Change(force, mode);
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => angularVelocity += Change(torque, mode);
 
-        Vector3 Change(Vector3 v, ForceMode mode) =>
-            mode == ForceMode.Force ? v * (Time.fixedDeltaTime / mass) : mode == ForceMode.Acceleration ? v * Time.fixedDeltaTime
-            : mode == ForceMode.Impulse ? v / mass : v;
+        Vector3 Change(Vector3 v, ForceMode mode) => mode == ForceMode.Force ? v * (Time.fixedDeltaTime / mass) : v / mass;
 
         /// <summary>Moves the object each fixed step.</summary>
         internal void Step(float dt)
         {
             if (useGravity) { velocity += Physics.gravity * dt; }
             transform.position += velocity * dt;
-            transform.localEulerAngles += angularVelocity * (dt * Mathf.Rad2Deg);
         }
     }
 
