@@ -40,7 +40,7 @@ public class AdmostSettings : ScriptableObject
             {
                 // Takes the first AdmostSettings asset found under any Resources folder, so keep
                 // only one.
-                _instance = Resources.LoadAll<AdmostSettings>("").First();
+                _instance = Resources.LoadAll<AdmostSettings>("").FirstOrDefault();
             }
 
             if (!_instance)

@@ -179,6 +179,7 @@ public class EventItemObject : MonoBehaviour
                 State = EventState.InProgress;
                 CalculateBarFillAmount();
                 timerTimeloop = StartCoroutine(CountdownTimer());
+                manager.EventActive = true;
             }
         }
         else if (SubscriberController.instance.HasEnough(subsRequired))

@@ -104,8 +104,8 @@ public class GeneratorButtonAlt : MonoBehaviour {
 
     void UpdateText() {
         PriceDisplay.text = string.Format("{0}", ValueDisplay.DisplayMoneyValue(getCurrentPrice()));
-        // Shows baseProduction * level * multiplier per tick, truncated to int.
-        ViewsPerSec.text = string.Format("{0} / sec", ValueDisplay.DisplayViewsOrSubsValue((int) (GeneratorInfo.baseProduction * CurrentLevel.Value * GetCurrentMultiplierValue())));
+        // Shows baseProduction * level * multiplier per tick, truncated to a whole number.
+        ViewsPerSec.text = string.Format("{0} / sec", ValueDisplay.DisplayViewsOrSubsValue((long) (GeneratorInfo.baseProduction * CurrentLevel.Value * GetCurrentMultiplierValue())));
 
         // This following code is for boss related system
 
@@ -193,9 +193,8 @@ public class GeneratorButtonAlt : MonoBehaviour {
         // Default no level
         int levels = 0;
 
-        // The extra 1 moves each change one level later than in UpdateVisuals. With step 10, level
-        // 10 gives 0 here and level 11 gives 1.
-        int current = PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenLevel, 0) - GeneratorInfo.MultiplierAtLevel - 1;
+        // The same steps as UpdateVisuals, from the last bought level. With step 10, level 10 gives 1.
+        int current = PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenLevel, 0) - GeneratorInfo.MultiplierAtLevel;
         while (current >= 0) {
             levels++;
             current -= GeneratorInfo.MultiplierAtLevel;

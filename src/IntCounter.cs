@@ -8,9 +8,13 @@ public class IntCounter : MonoBehaviour {
 
     private void Awake() {
         _text = GetComponent<Text>();
-        // The text stays subscribed even while disabled. OnEnable covers the value present on
-        // first show.
+        // The text stays subscribed even while disabled, until it is destroyed. OnEnable covers the
+        // value present on first show.
         _intToWatch.OnChange += UpdateCounter;
+    }
+
+    private void OnDestroy() {
+        _intToWatch.OnChange -= UpdateCounter;
     }
 
     private void OnEnable() {

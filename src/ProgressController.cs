@@ -97,9 +97,10 @@ public class ProgressController : MonoBehaviour
     }
 
     public void OnClickerButtonClick() {
-        // A tap is worth 1 + floor(subscribers / 200). For example, 450 subscribers give 3 points.
+        // A tap is worth (1 + floor(subscribers / 200)) times the tap multiplier. For example, 450
+        // subscribers give 3 points at a multiplier of 1.
         AddProgressPoints(
-            (1 +  Mathf.Floor(SubscriberController.instance.SubscriberValue / 200L))
+            (1 +  Mathf.Floor(SubscriberController.instance.SubscriberValue / 200L)) * MultiplierController.instance.getTapMultiplier()
         ); 
         PlusValueCanvas.instance.SpawnNumber( (int) ((1 + Mathf.Floor(SubscriberController.instance.SubscriberValue / 200L)) * MultiplierController.instance.getTapMultiplier()) ); // Purely for visuals
     

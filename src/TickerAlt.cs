@@ -57,6 +57,7 @@ public class TickerAlt : MonoBehaviour
         // This passes a Coroutine, so the call resolves to MonoBehaviour.StopCoroutine rather than
         // this parameterless method.
         StopCoroutine(TickRoutine);
+        TickRoutine = null;
         Debug.Log("!ticker: " + this.gameObject.name + " stopping", this.gameObject);
     }
 
@@ -107,9 +108,7 @@ public class TickerAlt : MonoBehaviour
     ///</summary>
     ///<returns>The amount of progress gained while AwayInSeconds was counting.</returns>
     public double CalculateAwayValue(double AwayInSeconds) {
-        // This multiplies per-tick output by seconds, which matches per-second output only when
-        // TickValue is 1.
-        return GetCurrentProductionPerTick() * AwayInSeconds;
+        return CalculateViewsPerSecond() * AwayInSeconds;
     }
 
     ///<summary>

@@ -74,9 +74,9 @@ public class ViewGenerator : MonoBehaviour
         SetLocked();
         UpdateLockedState();
         Debug.Log("Clicker Thumbnail", Thumbnail.gameObject);
-        UpdateVisuals();
         TitleText.text = GeneratorName;
         Thumbnail.sprite = GeneratorImage;
+        UpdateVisuals();
     }
 
     void Start()
@@ -241,9 +241,8 @@ public class ViewGenerator : MonoBehaviour
         // on every refresh.
         CalculateMaxPrices();
         PriceDisplay.text = string.Format("{0}", ValueDisplay.DisplayMoneyValue(getCurrentPrice()));
-        // The multiplier is StaticMultiplierValue raised to the number of completed steps. The
-        // views-per-second total is cast to int, so very large values overflow.
-        ViewsPerSec.text = string.Format("{0} views / sec", ValueDisplay.DisplayViewsOrSubsValue((int)(GeneratorInfo.baseProduction * CurrentLevel.Value * GetCurrentMultiplierValue())));
+        // The multiplier is StaticMultiplierValue raised to the number of completed steps.
+        ViewsPerSec.text = string.Format("{0} views / sec", ValueDisplay.DisplayViewsOrSubsValue((long)(GeneratorInfo.baseProduction * CurrentLevel.Value * GetCurrentMultiplierValue())));
 
         // If there is no boss, or the boss is defeated, affordability decides the look. An
         // undefeated boss shows the locked icon while the button stays interactable.
@@ -384,9 +383,9 @@ public class ViewGenerator : MonoBehaviour
     private void UpdateClickerThumbnailImage()
     {
         int numberOfLevels = 0;
-        // The extra -1 moves each tier change one level later than in UpdateVisuals. With a step
-        // of 25, level 50 is tier 1 and level 51 is tier 2.
-        int levels = PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenLevel, 0) - GeneratorInfo.MultiplierAtLevel - 1;
+        // The same tiers as UpdateVisuals, from the last bought level. With a step of 25, level 50
+        // is tier 2.
+        int levels = PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenLevel, 0) - GeneratorInfo.MultiplierAtLevel;
         while (levels >= 0)
         {
             numberOfLevels++;

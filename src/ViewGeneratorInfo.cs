@@ -3,7 +3,7 @@ using Sirenix.OdinInspector;
 using System.Collections.Generic;
 
 [CreateAssetMenu(fileName = "View Generator Info", menuName = "IdleElements/View Generator Info")]
-public class ViewGeneratorInfo : ScriptableObject
+public class ViewGeneratorInfo : SerializedScriptableObject
 {
     public double baseCost;
     public double baseProduction;

@@ -28,9 +28,8 @@ public class pvpFightPicker : MonoBehaviour {
     private BossData _opponentFighterData;
 
     public void OnFightPressed() {
-        // The seed is drawn from the current random state, then reseeds it, so only as many picks
-        // as there are bosses are possible; an empty list gives seed 0.
-        var seed = Random.Range(0, _allBosses.Count);
+        // The seed is drawn from the whole int range of the current random state, then reseeds it.
+        var seed = Random.Range(int.MinValue, int.MaxValue);
         Random.InitState(seed);
         BossData randomOpponent = _allBosses.Random();
 

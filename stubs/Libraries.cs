@@ -1,7 +1,7 @@
 // Stand-ins for the outside libraries the game's scripts use, which are not on these machines: TMPro's
 // TextMeshProUGUI, DG.Tweening's DOTween settings, Sirenix.OdinInspector's editor attributes (attributes
-// only: the editor buttons they make are methods a host calls), PlayerPrefsX and
-// UnityEngine.UI.Extensions.HorizontalScrollSnap. Written from what the game calls.
+// only: the editor buttons they make are methods a host calls) and its dictionary-saving asset base,
+// PlayerPrefsX and UnityEngine.UI.Extensions.HorizontalScrollSnap. Written from what the game calls.
 using System;
 using UnityEngine;
 
@@ -44,6 +44,9 @@ namespace Sirenix.OdinInspector
         public string KeyLabel { get; set; }
         public string ValueLabel { get; set; }
     }
+
+    /// <summary>An asset whose dictionaries the editor saves; the stand-in saves no assets.</summary>
+    public abstract class SerializedScriptableObject : ScriptableObject { }
 }
 
 namespace UnityEngine.UI.Extensions

@@ -55,6 +55,9 @@ public class ClickerTests : WorldTest
         Tap(s, 2);
         Assert.Equal(2, s.uploaded.Value);
         Assert.Equal(100, s.views.DValue);
+        Host.Set(MultiplierController.instance, "_tapMultiplier", 2f);
+        Tap(s, 1);
+        Assert.Equal("17 / 22", Shown(s.bar, "BarText"));
     }
 
     [Fact]
@@ -78,8 +81,13 @@ public class ClickerTests : WorldTest
         Host.Run(2);
         Assert.Equal("6 / 10", Shown(s.bar, "BarText"));
         var ticker = s.progress.transform.Find("Vlog ticker").GetComponent<TickerAlt>();
+        ticker.StopCoroutine();
+        ticker.StartTicking();
+        Assert.Equal("9 / 10", Shown(s.bar, "BarText"));
         Assert.Equal(180, ticker.CalculateAwayValue(60));
         Assert.Equal(3, ticker.CalculateViewsPerSecond());
+        ticker.TickValue = 0.5f;
+        Assert.Equal(360, ticker.CalculateAwayValue(60));
     }
 
     [Fact]
@@ -107,8 +115,22 @@ public class ClickerTests : WorldTest
         Assert.Equal("4 / 10", Shown(s.bar, "BarText"));
         Assert.Equal("Studio", Shown(b, "TitleText"));
         Assert.Same(tiers[1].image, Img(b, "Thumbnail").sprite);
-        Assert.Same(tiers[0].image, Img(b, "ClickerButtonTumbnail").sprite);
+        Assert.Same(tiers[1].image, Img(b, "ClickerButtonTumbnail").sprite);
         Assert.Equal(1, PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenLevel));
+    }
+
+    [Fact]
+    public void ASavedLevelShowsItsTierAndBillionsPerSecond()
+    {
+        var info = Scenes.Info(10, 1.07, 1e8);
+        var s = Scenes.ClickerScene(("Vlog", info));
+        s.videos[0].genLvl.Value = 25;
+        var b = Shop(s, null);
+        s.Generator(0).Setup(s.videos[0].genLvl, info, "Vlog", new Sprite(), 0);
+        Assert.Equal("Studio", s.Text(0, "TitleText").text);
+        Assert.Same(tiers[1].image, Img(s.Generator(0), "Thumbnail").sprite);
+        Assert.Equal("5.0B views / sec", s.Text(0, "ViewsPerSec").text);
+        Assert.Equal("5.0B / sec", Shown(b, "ViewsPerSec"));
     }
 
     [Fact]
@@ -209,5 +231,8 @@ public class ClickerTests : WorldTest
         display.gameObject.SetActive(false);
         display.gameObject.SetActive(true);
         Assert.Equal("7", display.text);
+        Object.Destroy(counter.gameObject);
+        number.Value = 9;
+        Assert.Equal("7", counter.text);
     }
 }

@@ -138,19 +138,20 @@ public class EventsTests : WorldTest
     [Fact]
     public void ARestartRestoresEachSavedState()
     {
-        Saved("Running", -5, 5, false);
         Saved("Completed", -20, -10, false);
+        Saved("Running", -5, 5, false);
         Saved("Cooling", -5, 5, true);
         Saved("Rested", -20, -10, true);
         var m = Scene();
-        Assert.True(Row(m, 0).inProgress.activeSelf);
-        Assert.InRange(Row(m, 0).fillBar.fillAmount, 0.5f, 0.51f);
-        Assert.StartsWith("00:04:", Row(m, 0).timeText.text);
-        Assert.True(Row(m, 1).collectButtonGroup.activeSelf);
+        Assert.True(Row(m, 1).inProgress.activeSelf);
+        Assert.InRange(Row(m, 1).fillBar.fillAmount, 0.5f, 0.51f);
+        Assert.StartsWith("00:04:", Row(m, 1).timeText.text);
+        Assert.True(Row(m, 0).collectButtonGroup.activeSelf);
         Assert.True(Row(m, 2).onCooldown.activeSelf);
         Assert.StartsWith("COOL DOWN: 00:04:", Row(m, 2).timeText.text);
         Assert.True(Row(m, 3).attendButtonGroup.activeSelf);
         Assert.Equal("10 minutes", Row(m, 3).timeText.text);
+        Assert.False(Attendable(Row(m, 3)));
         Assert.False(PlayerPrefs.HasKey("Rested_collected"));
     }
 

@@ -154,15 +154,19 @@ public class FightTests : WorldTest
         Set(loader.GetComponent<PvpFlag>(), "_flag", image).gameObject.SetActive(true);
         Assert.False(image.enabled);
         loader.SetActive(false);
-        Set(go.AddComponent<pvpFightPicker>(), "_allBosses", new List<BossData> { boss },
+        var picker = Set(go.AddComponent<pvpFightPicker>(), "_allBosses", new List<BossData> { boss },
             "_playerFightStatsCalculator", PlayerStats(), "_randomAvatarGenerator", avatar, "_nameGenerator", go.AddComponent<RandomNameGenerator>(), "_loader", loader,
-            "_flagPicker", flags).OnFightPressed();
+            "_flagPicker", flags);
+        picker.OnFightPressed();
         var rival = game.BossOverride;
         Assert.True(game.IsPvp && loader.activeSelf && image.enabled);
         Assert.Same(sprite, image.sprite);
         Assert.NotEmpty(rival.name);
         Assert.Equal((boss.AiSettings, 100f), (rival.AiSettings, rival.FighterStats.StartingHealth));
         Assert.Equal((clothes.List[0], skins.List[0]), (rival.AvatarData.Hat, rival.AvatarData.SkinColorData));
+        int draw = Random.Range(0, int.MaxValue);
+        picker.OnFightPressed();
+        Assert.NotEqual(draw, Random.Range(0, int.MaxValue));
     }
 
     static PvpFightOver FightOver(float rematchChance)
