@@ -226,8 +226,7 @@ public class EventItemObject : MonoBehaviour
     String FormatTime(float num)
     {
         String formattedTime = String.Empty;
-        TimeSpan time = new TimeSpan();
-        time = TimeSpan.FromMinutes(num);
+        TimeSpan time = TimeSpan.FromMinutes(num);
 
         //--- less than 1 hour ---//
         if (num == 1)
@@ -427,8 +426,7 @@ public class EventItemObject : MonoBehaviour
     float CalculateBarPercentage()
     {
         float timePassed = (float)DateTime.Now.Subtract(startTime).TotalMinutes;
-        float totalTime = timeToComplete;
-        return timePassed / totalTime;
+        return timePassed / timeToComplete;
     }
 
     IEnumerator UpdateBar()

@@ -64,7 +64,7 @@ public class EventsManager : MonoBehaviour
 
         foreach (var o in objs)
         {
-            list.Add((T)(object)o);
+            list.Add((T)o);
         }
 
         return list;

@@ -88,8 +88,6 @@ public class FootballLeaderboardUI : MonoBehaviour
 
         for (var i = 0; i < _leaderboardEntries.Count; i++)
         {
-            var j = i;
-
             // Entries are checked top down, so the first target beaten gives the player's rank.
             if (_playerHighscore > _leaderboardEntries[i].ScoreTarget)
             {
@@ -98,7 +96,7 @@ public class FootballLeaderboardUI : MonoBehaviour
 
                 // Every row from the player's slot down shifts one place, so row k now sits at
                 // child k+1 and shows rank k+2.
-                for (var k = j; k < _leaderboardEntries.Count; k++)
+                for (var k = i; k < _leaderboardEntries.Count; k++)
                 {
                     var upNameText = $"{k + 2}. {_leaderboardEntries[k].name}";
                     _leaderboardContent.GetChild(k + 1).GetChild(1).GetComponent<TextMeshProUGUI>().text = upNameText;

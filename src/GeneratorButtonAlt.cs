@@ -97,9 +97,7 @@ public class GeneratorButtonAlt : MonoBehaviour {
         // This uses integer division and the step must be above zero. For example, level 25 with
         // MultiplierAtLevel 10 gives tier 2, so the multiplier is StaticMultiplierValue^2.
         int whatMultiplierIAmAtNow = Mathf.FloorToInt(CurrentLevel.Value / GeneratorInfo.MultiplierAtLevel);
-        double curMult = Mathf.Pow(GeneratorInfo.StaticMultiplierValue, whatMultiplierIAmAtNow);
-
-        return curMult;
+        return Mathf.Pow(GeneratorInfo.StaticMultiplierValue, whatMultiplierIAmAtNow);
     }
 
     void UpdateText() {
@@ -130,9 +128,7 @@ public class GeneratorButtonAlt : MonoBehaviour {
     }
 
     float getCurrentPrice() {
-        double price = PriceOfNext;
-        
-        return (float)price;
+        return (float)PriceOfNext;
     }
 
     /// <summary>

@@ -113,7 +113,7 @@ public class ProgressController : MonoBehaviour
     public float getPercentage() {
         // This is capped at 100 once accumulated reaches the need.
         if (video.pointsAccumulated < video.pointsNeeded) {
-            return (float) ((double) video.pointsAccumulated / (double) video.pointsNeeded * 100d);
+            return (float) (video.pointsAccumulated / video.pointsNeeded * 100d);
         }
         return 100;
     }

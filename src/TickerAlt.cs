@@ -69,7 +69,7 @@ public class TickerAlt : MonoBehaviour
         while(true) {
             // Points are added before the first wait, so production begins at once. WaitForSeconds
             // uses scaled time, so a lower Time.timeScale slows ticking.
-            ProgressController.instance.AddProgressPoints( ( (float) GetCurrentProductionPerTick() ) );
+            ProgressController.instance.AddProgressPoints((float) GetCurrentProductionPerTick());
             yield return new WaitForSeconds(TickValue);
             count++;
 
@@ -84,9 +84,7 @@ public class TickerAlt : MonoBehaviour
     private double GetCurrentMultiplierValue() {
         // Same tier rule as the buy button. Level 15 with step 10 gives tier 1.
         int whatMultiplierIAmAtNow = Mathf.FloorToInt(generatorLevel.Value / generatorInfo.MultiplierAtLevel);
-        double curMult = Mathf.Pow(generatorInfo.StaticMultiplierValue, whatMultiplierIAmAtNow);
-
-        return curMult;
+        return Mathf.Pow(generatorInfo.StaticMultiplierValue, whatMultiplierIAmAtNow);
     }
 
     // PUBLIC FUNCTIONS

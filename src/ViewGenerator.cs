@@ -87,11 +87,11 @@ public class ViewGenerator : MonoBehaviour
     {
         // These prices use float Pow, so large levels or growth rates can reach infinity before
         // the result is widened back to double.
-        PriceOfNext = GeneratorInfo.baseCost * Mathf.Pow((float)GeneratorInfo.rateOfGrowth, (float)CurrentLevel.Value);
+        PriceOfNext = GeneratorInfo.baseCost * Mathf.Pow((float)GeneratorInfo.rateOfGrowth, CurrentLevel.Value);
         // Geometric series for the next 10 levels: base * r^L * (r^10 - 1) / (r - 1). With base
         // 10, r 1.07 and level 0 this is about 138. A rateOfGrowth of exactly 1 divides by zero.
-        PriceOfTen = GeneratorInfo.baseCost * ((Mathf.Pow((float)GeneratorInfo.rateOfGrowth, (float)CurrentLevel.Value) * (Mathf.Pow((float)GeneratorInfo.rateOfGrowth, 10) - 1)) / (GeneratorInfo.rateOfGrowth - 1));
-        PriceOfHundred = GeneratorInfo.baseCost * ((Mathf.Pow((float)GeneratorInfo.rateOfGrowth, (float)CurrentLevel.Value) * (Mathf.Pow((float)GeneratorInfo.rateOfGrowth, 100) - 1)) / (GeneratorInfo.rateOfGrowth - 1));
+        PriceOfTen = GeneratorInfo.baseCost * ((Mathf.Pow((float)GeneratorInfo.rateOfGrowth, CurrentLevel.Value) * (Mathf.Pow((float)GeneratorInfo.rateOfGrowth, 10) - 1)) / (GeneratorInfo.rateOfGrowth - 1));
+        PriceOfHundred = GeneratorInfo.baseCost * ((Mathf.Pow((float)GeneratorInfo.rateOfGrowth, CurrentLevel.Value) * (Mathf.Pow((float)GeneratorInfo.rateOfGrowth, 100) - 1)) / (GeneratorInfo.rateOfGrowth - 1));
         CalculateMaxPrices();
     }
 
@@ -101,7 +101,7 @@ public class ViewGenerator : MonoBehaviour
         // floor(log(C*(r-1)/(base*r^L) + 1) / log r). With base 10, r 1.07, level 0 and 100
         // currency, that is floor(log(1.7)/log(1.07)), which is 7.
         float i1 = (float)CurrencyController.instance.CurrencyValue * ((float)GeneratorInfo.rateOfGrowth - 1);
-        float i2 = (float)GeneratorInfo.baseCost * Mathf.Pow((float)GeneratorInfo.rateOfGrowth, (float)CurrentLevel.Value);
+        float i2 = (float)GeneratorInfo.baseCost * Mathf.Pow((float)GeneratorInfo.rateOfGrowth, CurrentLevel.Value);
         float i3 = Mathf.Log((i1 / i2) + 1);
         float log = Mathf.Log((float)GeneratorInfo.rateOfGrowth);
 
@@ -110,13 +110,12 @@ public class ViewGenerator : MonoBehaviour
         maxCanBuy = (int)Mathf.Floor(i3 / log);
 
         // This is the same series as PriceOfTen, with maxCanBuy levels in place of 10.
-        PriceOfMax = GeneratorInfo.baseCost * ((Mathf.Pow((float)GeneratorInfo.rateOfGrowth, (float)CurrentLevel.Value) * (Mathf.Pow((float)GeneratorInfo.rateOfGrowth, (float)maxCanBuy) - 1)) / (GeneratorInfo.rateOfGrowth - 1));
+        PriceOfMax = GeneratorInfo.baseCost * ((Mathf.Pow((float)GeneratorInfo.rateOfGrowth, CurrentLevel.Value) * (Mathf.Pow((float)GeneratorInfo.rateOfGrowth, maxCanBuy) - 1)) / (GeneratorInfo.rateOfGrowth - 1));
     }
 
     public void OpenGeneratorLockedPopUp()
     {
-        var name = CorrespondingBossData.name;
-        GeneratorLockedPopUp.instance.OpenPopup(name);
+        GeneratorLockedPopUp.instance.OpenPopup(CorrespondingBossData.name);
     }
 
     public void BuyGenerator()
@@ -232,7 +231,7 @@ public class ViewGenerator : MonoBehaviour
         // For example, level 57 with a step of 25 gives 2 steps. A MultiplierAtLevel of 0 throws.
         int numberOfMultipliers = Mathf.FloorToInt(CurrentLevel.Value / GeneratorInfo.MultiplierAtLevel);
 
-        return Mathf.Pow((float)GeneratorInfo.StaticMultiplierValue, numberOfMultipliers);
+        return Mathf.Pow(GeneratorInfo.StaticMultiplierValue, numberOfMultipliers);
     }
 
     private void UpdateText()
@@ -405,8 +404,7 @@ public class ViewGenerator : MonoBehaviour
 
     public void buttonTest()
     {
-        var name = CorrespondingBossData.name;
-        GeneratorLockedPopUp.instance.OpenPopup(name);
+        GeneratorLockedPopUp.instance.OpenPopup(CorrespondingBossData.name);
     }
 
     public void SetFade(bool _faded)
