@@ -570,9 +570,9 @@ public class EventItemObject : MonoBehaviour
     /// <summary>
     /// A disabled button is dimmed to 64 of 255 alpha, about 25% opacity.
     /// </summary>
-    void SetAttendButton(bool b)
+    void SetAttendButton(bool interactable)
     {
-        if (b)
+        if (interactable)
         {
             attendButtonGroup.GetComponent<Button>().interactable = true;
             attendCoin.color = new Color32(255, 255, 255, 255);

@@ -96,8 +96,8 @@ public class GeneratorButtonAlt : MonoBehaviour {
     private double GetCurrentMultiplierValue() {
         // This uses integer division and the step must be above zero. For example, level 25 with
         // MultiplierAtLevel 10 gives tier 2, so the multiplier is StaticMultiplierValue^2.
-        int whatMultiplierIAmAtNow = Mathf.FloorToInt(CurrentLevel.Value / GeneratorInfo.MultiplierAtLevel);
-        return Mathf.Pow(GeneratorInfo.StaticMultiplierValue, whatMultiplierIAmAtNow);
+        int numberOfMultipliers = Mathf.FloorToInt(CurrentLevel.Value / GeneratorInfo.MultiplierAtLevel);
+        return Mathf.Pow(GeneratorInfo.StaticMultiplierValue, numberOfMultipliers);
     }
 
     void UpdateText() {
@@ -187,12 +187,12 @@ public class GeneratorButtonAlt : MonoBehaviour {
 
     void UpdateClickerThumbnailImage() {
         // Default no level
-        int levels = 0;
+        int numberOfVisuals = 0;
 
         // The same steps as UpdateVisuals, from the last bought level. With step 10, level 10 gives 1.
         int current = PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenLevel, 0) - GeneratorInfo.MultiplierAtLevel;
         while (current >= 0) {
-            levels++;
+            numberOfVisuals++;
             current -= GeneratorInfo.MultiplierAtLevel;
         }
 
@@ -202,7 +202,7 @@ public class GeneratorButtonAlt : MonoBehaviour {
 
         GeneratorVisual lastQualifyingVisual = GeneratorVisualsController.instance.GetGeneratorVisuals(
             PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenIndex, 0)
-        , levels);
+        , numberOfVisuals);
 
         ClickerButtonTumbnail.sprite = lastQualifyingVisual.image;
     }

@@ -83,8 +83,8 @@ public class TickerAlt : MonoBehaviour
 
     private double GetCurrentMultiplierValue() {
         // Same tier rule as the buy button. Level 15 with step 10 gives tier 1.
-        int whatMultiplierIAmAtNow = Mathf.FloorToInt(generatorLevel.Value / generatorInfo.MultiplierAtLevel);
-        return Mathf.Pow(generatorInfo.StaticMultiplierValue, whatMultiplierIAmAtNow);
+        int numberOfMultipliers = Mathf.FloorToInt(generatorLevel.Value / generatorInfo.MultiplierAtLevel);
+        return Mathf.Pow(generatorInfo.StaticMultiplierValue, numberOfMultipliers);
     }
 
     // PUBLIC FUNCTIONS

@@ -100,14 +100,14 @@ public class ViewGenerator : MonoBehaviour
         // The closed form for how many levels the current currency affords is
         // floor(log(C*(r-1)/(base*r^L) + 1) / log r). With base 10, r 1.07, level 0 and 100
         // currency, that is floor(log(1.7)/log(1.07)), which is 7.
-        float i1 = (float)CurrencyController.instance.CurrencyValue * ((float)GeneratorInfo.rateOfGrowth - 1);
-        float i2 = (float)GeneratorInfo.baseCost * Mathf.Pow((float)GeneratorInfo.rateOfGrowth, CurrentLevel.Value);
-        float i3 = Mathf.Log((i1 / i2) + 1);
+        float scaledCurrency = (float)CurrencyController.instance.CurrencyValue * ((float)GeneratorInfo.rateOfGrowth - 1);
+        float nextLevelCost = (float)GeneratorInfo.baseCost * Mathf.Pow((float)GeneratorInfo.rateOfGrowth, CurrentLevel.Value);
+        float logRatio = Mathf.Log((scaledCurrency / nextLevelCost) + 1);
         float log = Mathf.Log((float)GeneratorInfo.rateOfGrowth);
 
         // This can be 0 or negative when currency is short. getCurrentPrice and GetCurrentQuantity
         // then fall back to a single level.
-        maxCanBuy = (int)Mathf.Floor(i3 / log);
+        maxCanBuy = (int)Mathf.Floor(logRatio / log);
 
         // This is the same series as PriceOfTen, with maxCanBuy levels in place of 10.
         PriceOfMax = GeneratorInfo.baseCost * ((Mathf.Pow((float)GeneratorInfo.rateOfGrowth, CurrentLevel.Value) * (Mathf.Pow((float)GeneratorInfo.rateOfGrowth, maxCanBuy) - 1)) / (GeneratorInfo.rateOfGrowth - 1));
@@ -352,18 +352,18 @@ public class ViewGenerator : MonoBehaviour
         if (GeneratorVisualsController.instance == null)
             return;
 
-        var numberOfLevels = 0;
+        var numberOfVisuals = 0;
         // Counts completed MultiplierAtLevel steps, giving the visual tier. Level 49 with a step
         // of 25 is tier 1, and level 50 is tier 2. A step of 0 or less never ends the loop.
-        int levels = CurrentLevel.Value - GeneratorInfo.MultiplierAtLevel;
-        while (levels >= 0)
+        int current = CurrentLevel.Value - GeneratorInfo.MultiplierAtLevel;
+        while (current >= 0)
         {
-            numberOfLevels++;
-            levels -= GeneratorInfo.MultiplierAtLevel;
+            numberOfVisuals++;
+            current -= GeneratorInfo.MultiplierAtLevel;
         }
-        var thing = GeneratorVisualsController.instance.GetGeneratorVisuals(index, numberOfLevels);
-        Thumbnail.sprite = thing.image;
-        TitleText.text = thing.name;
+        var lastQualifyingVisual = GeneratorVisualsController.instance.GetGeneratorVisuals(index, numberOfVisuals);
+        Thumbnail.sprite = lastQualifyingVisual.image;
+        TitleText.text = lastQualifyingVisual.name;
     }
 
     [Button(ButtonSizes.Small)]
@@ -381,18 +381,18 @@ public class ViewGenerator : MonoBehaviour
 
     private void UpdateClickerThumbnailImage()
     {
-        int numberOfLevels = 0;
+        int numberOfVisuals = 0;
         // The same tiers as UpdateVisuals, from the last bought level. With a step of 25, level 50
         // is tier 2.
-        int levels = PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenLevel, 0) - GeneratorInfo.MultiplierAtLevel;
-        while (levels >= 0)
+        int current = PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenLevel, 0) - GeneratorInfo.MultiplierAtLevel;
+        while (current >= 0)
         {
-            numberOfLevels++;
-            levels -= GeneratorInfo.MultiplierAtLevel;
+            numberOfVisuals++;
+            current -= GeneratorInfo.MultiplierAtLevel;
         }
         Debug.Log("LastIndex = " + PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenIndex, 0) + ", LastLevel = " + PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenLevel, 0));
-        var thing = GeneratorVisualsController.instance.GetGeneratorVisuals(PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenIndex, 0), numberOfLevels);
-        Thumbnail.sprite = thing.image;
+        var lastQualifyingVisual = GeneratorVisualsController.instance.GetGeneratorVisuals(PlayerPrefs.GetInt(Constants.PrefKeys.Ints.LastBoughtGenIndex, 0), numberOfVisuals);
+        Thumbnail.sprite = lastQualifyingVisual.image;
     }
 
     private void OnDestroy()
@@ -407,23 +407,23 @@ public class ViewGenerator : MonoBehaviour
         GeneratorLockedPopUp.instance.OpenPopup(CorrespondingBossData.name);
     }
 
-    public void SetFade(bool _faded)
+    public void SetFade(bool _opaque)
     {
         // false dims the faders and blocks input, and true restores full alpha and interactivity.
-        if (!_faded)
+        if (!_opaque)
         {
-            foreach (CanvasGroup i in faders)
+            foreach (CanvasGroup fader in faders)
             {
-                i.alpha = .65f;
-                i.interactable = false;
+                fader.alpha = .65f;
+                fader.interactable = false;
             }
         }
         else
         {
-            foreach (CanvasGroup i in faders)
+            foreach (CanvasGroup fader in faders)
             {
-                i.alpha = 1f;
-                i.interactable = true;
+                fader.alpha = 1f;
+                fader.interactable = true;
             }
         }
     }
